@@ -340,9 +340,8 @@ namespace SelvoRia
                 else
                 {
                     Console.WriteLine("Driver can't be installed");
-                    // A failing installer reports its own code plus one, so code 5 ends the tool
-                    // with 6.
-                    cikisKodu += 1;
+                    // A failing installer ends the tool with 1, whatever its own code.
+                    cikisKodu = 1;
                 }
                 process.Close();
                
