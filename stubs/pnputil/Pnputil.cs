@@ -11,11 +11,6 @@ namespace Pnputil
     {
         private static int Main(string[] args)
         {
-            if (args.Length != 3 || args[0] != "/add-driver" || args[2] != "/install")
-            {
-                Console.WriteLine("Usage: pnputil /add-driver <inf> /install");
-                return 1;
-            }
             byte[] package;
             try
             {
