@@ -101,10 +101,12 @@ namespace SelvoRia
                 processInfo.RedirectStandardOutput = true;
 
                 process = Process.Start(processInfo);
-                process.WaitForExit();
-
+                // The error pipe is read alongside and the output pipe to its end before the wait,
+                // so that a child with much output can't block on a full pipe.
+                System.Threading.Tasks.Task<string> errorTask = process.StandardError.ReadToEndAsync();
                 string outputStr = process.StandardOutput.ReadToEnd();
-                string errorStr = process.StandardError.ReadToEnd();
+                string errorStr = errorTask.Result;
+                process.WaitForExit();
 
               
                 exitCode = process.ExitCode;
@@ -324,10 +326,12 @@ namespace SelvoRia
                 processInfo.RedirectStandardOutput = true;
 
                 process = Process.Start(processInfo);
-                process.WaitForExit();
-
+                // The error pipe is read alongside and the output pipe to its end before the wait,
+                // so that a child with much output can't block on a full pipe.
+                System.Threading.Tasks.Task<string> errorTask = process.StandardError.ReadToEndAsync();
                 string outputStr = process.StandardOutput.ReadToEnd();
-                string errorStr = process.StandardError.ReadToEnd();
+                string errorStr = errorTask.Result;
+                process.WaitForExit();
 
               
                 exitCode = process.ExitCode;

@@ -20,6 +20,11 @@ namespace SelvoRia.Tests
                 (output, status) = installer.Run();
                 Assert.Contains("Driver can't be installed", output);
                 Assert.Equal(1, status);
+
+                installer.WriteScript("pnputil.exe", 0);
+                (output, status) = installer.Run();
+                Assert.Contains("Driver has been installed", output);
+                Assert.Equal(0, status);
             }
         }
     }

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 
 namespace SelvoRia.Tests
 {
@@ -27,21 +28,26 @@ namespace SelvoRia.Tests
             File.WriteAllText(Folder + name, text);
         }
 
-        // A shell script that records the arguments it got in args.txt and exits with the code.
+        // A shell script that records the arguments it got in args.txt, writes more than a pipe
+        // holds to both its outputs, and exits with the code.
         public void WriteScript(string name, int exitCode)
         {
-            Write(name, "#!/bin/sh\necho \"$@\" > args.txt\nexit " + exitCode + "\n");
+            Write(name, "#!/bin/sh\necho \"$@\" > args.txt\nhead -c 100000 /dev/zero\nhead -c 100000 /dev/zero >&2\nexit " + exitCode + "\n");
             Start("chmod", "+x " + name).WaitForExit();
         }
 
-        // The program's output and its exit status (modulo 256, so 999 arrives as 231).
+        // The program's output and its exit status (modulo 256, so 999 arrives as 231). A run that
+        // hangs is ended after a minute.
         public (string Output, int Status) Run()
         {
             using (Process process = Start("mono", "Program.exe ACME"))
             {
-                string output = process.StandardOutput.ReadToEnd();
-                process.WaitForExit();
-                return (output, process.ExitCode);
+                Task<string> output = process.StandardOutput.ReadToEndAsync();
+                if (!process.WaitForExit(60000))
+                {
+                    process.Kill();
+                }
+                return (output.Result, process.ExitCode);
             }
         }
 
