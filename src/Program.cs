@@ -111,7 +111,7 @@ namespace SelvoRia
               
                 exitCode = process.ExitCode;
                 // The exit status is overwritten by each driver in turn, so the last one processed
-                // decides what the tool returns. An exception leaves the previous value in place.
+                // decides what the tool returns. One that can't be started counts as not installed.
                 cikisKodu = exitCode;
                 if (process.ExitCode == 0)
                 {
@@ -134,6 +134,7 @@ namespace SelvoRia
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                cikisKodu = 1;
             }
         }
 
@@ -321,6 +322,12 @@ namespace SelvoRia
 
 
                 processInfo.Arguments = " " + parametre;
+                if (System.IO.Path.GetExtension(yol) == ".msi")
+                {
+                    // A package is no program: Windows Installer installs it, with the parameters.
+                    processInfo.FileName = "msiexec.exe";
+                    processInfo.Arguments = "/i \"" + yol + "\" " + parametre;
+                }
 
                 processInfo.RedirectStandardError = true;
                 processInfo.RedirectStandardOutput = true;
@@ -353,6 +360,7 @@ namespace SelvoRia
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                cikisKodu = 1;
             }
         }
 
