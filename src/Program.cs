@@ -367,14 +367,14 @@ namespace SelvoRia
 
         public static List<string> GetValues(string iniFile, string category)
         {
-            // The section is read into 2048 bytes, and any text past that is cut off. Pairs come
-            // back separated by NUL. Trimming the trailing NULs and splitting gives one string per
-            // pair, and an empty section gives one empty string.
-            byte[] buffer = new byte[2048];
+            // The section is read into 32767 bytes, the largest section the API returns. Pairs come
+            // back separated by NUL. Trimming the trailing NULs and splitting without empty
+            // strings gives one string per pair, and an empty or missing section gives none.
+            byte[] buffer = new byte[32767];
 
-            GetPrivateProfileSection(category, buffer, 2048, iniFile);
+            GetPrivateProfileSection(category, buffer, 32767, iniFile);
             // ASCII decoding turns bytes above 127 into '?'.
-            String[] tmp = Encoding.ASCII.GetString(buffer).Trim('\0').Split('\0');
+            String[] tmp = Encoding.ASCII.GetString(buffer).Trim('\0').Split(new[] { '\0' }, StringSplitOptions.RemoveEmptyEntries);
             List<String> result = new List<String>();
 
             foreach (String entry in tmp)
@@ -391,10 +391,10 @@ namespace SelvoRia
         public static List<string> GetKeys(string iniFile, string category)
         {
 
-            byte[] buffer = new byte[2048];
+            byte[] buffer = new byte[32767];
 
-            GetPrivateProfileSection(category, buffer, 2048, iniFile);
-            String[] tmp = Encoding.ASCII.GetString(buffer).Trim('\0').Split('\0');
+            GetPrivateProfileSection(category, buffer, 32767, iniFile);
+            String[] tmp = Encoding.ASCII.GetString(buffer).Trim('\0').Split(new[] { '\0' }, StringSplitOptions.RemoveEmptyEntries);
             List<String> result = new List<String>();
             foreach (String entry in tmp)
                 result.Add(entry.Substring(0, entry.IndexOf("=")));

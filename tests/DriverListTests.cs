@@ -8,7 +8,9 @@ namespace SelvoRia.Tests
     {
         private const string Devices = "PCI\\VEN_1111&DEV_0001\\3&11583659&0&FB\nUSB\\VID_2222&PID_0002\\5&1E0B2B0C&0&10\n";
 
-        private const string Groups = "[List]\n"
+        // Entries that match no device come first, enough to carry the list past 2048 bytes.
+        private static readonly string Groups = "[List]\n"
+            + string.Concat(Enumerable.Range(10, 60).Select(i => i + "=[" + i + "][unused.inf][][PCI\\VEN_9999&DEV_" + i + "]\n"))
             + "1=[1][fallback1.inf][][]\n"
             + "2=[1][match1.inf][][PCI\\VEN_1111&DEV_0001]\n"
             + "3=[2][match2.inf][][VID_2222]\n"
@@ -77,6 +79,11 @@ namespace SelvoRia.Tests
 
                 (string output, int status) = installer.Run();
 
+                Assert.Contains("No compatible driver found", output);
+                Assert.Equal(231, status);
+
+                File.Delete(installer.Folder + "Drivers.ini");
+                (output, status) = installer.Run();
                 Assert.Contains("No compatible driver found", output);
                 Assert.Equal(231, status);
             }
