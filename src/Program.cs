@@ -65,7 +65,9 @@ namespace SelvoRia
             System.IO.MemoryStream mStream = new System.IO.MemoryStream();
             byte[] pData = blob;
             mStream.Write(pData, 0, Convert.ToInt32(pData.Length));
-            System.Drawing.Bitmap bm = new System.Drawing.Bitmap(mStream, false);
+            // GDI+ reads a bitmap's stream for as long as the bitmap lives, so a copy that no
+            // longer needs the stream is returned before the stream is disposed.
+            System.Drawing.Bitmap bm = new System.Drawing.Bitmap(new System.Drawing.Bitmap(mStream, false));
             mStream.Dispose();
             return bm;
         }
