@@ -178,10 +178,8 @@ namespace SelvoRia
             
             foreach (string entry in GetValues(AppDomain.CurrentDomain.BaseDirectory.ToString() + "Drivers.ini", "List"))
             {
-                string _parametre = entry;
-               
-                string _DeviceID;
                 string _path;
+                string _HwID;
                 string Sayy="";
                 string _paramtre="";
                 // Each entry holds four bracketed fields. Splitting "[1][a.inf][/s][PCI\VEN_X]" on
@@ -189,31 +187,31 @@ namespace SelvoRia
                 // with empty strings between them. These are the group number, the file path, the
                 // parameters and the hardware id. An entry with fewer than four bracket pairs
                 // throws here, and nothing catches it.
-                Sayy = _parametre.Split('[', ']')[1];
-                _DeviceID = _parametre.Split('[', ']')[3];
-                _paramtre = _parametre.Split('[', ']')[5];
+                Sayy = entry.Split('[', ']')[1];
+                _path = entry.Split('[', ']')[3];
+                _paramtre = entry.Split('[', ']')[5];
 
-                _path = _parametre.Split('[', ']')[7];
+                _HwID = entry.Split('[', ']')[7];
                 // An entry with a hardware id that is present replaces any earlier entry with the
                 // same group number. An entry with an empty id is a fallback that is added only
                 // while its group is still empty. So a fallback listed before a match is replaced,
                 // and one listed after a match is ignored.
-                if (_path.Trim() != "")
+                if (_HwID.Trim() != "")
                 {
-                    if (KontrolEt(_path.Trim()) == "OK")
+                    if (KontrolEt(_HwID.Trim()) == "OK")
                     {
                         string tamYol = "";
                         // BaseDirectory ends with a separator, so a relative path is simply
                         // appended to it.
-                        if (System.IO.Path.IsPathRooted(_DeviceID))
+                        if (System.IO.Path.IsPathRooted(_path))
                         {
                             //Mutlak yol ise değişiklik yok.
-                            tamYol = _DeviceID;
+                            tamYol = _path;
                         }
                         else
                         {
                             //Bağıl yol ise tam yolu oluşturalım.
-                            tamYol = AppDomain.CurrentDomain.BaseDirectory.ToString() + _DeviceID;
+                            tamYol = AppDomain.CurrentDomain.BaseDirectory.ToString() + _path;
                         }
                         Filtre eskiData = SurucuGrupListe.SingleOrDefault(r => r.No == Sayy);
                         if (eskiData != null)
@@ -221,7 +219,7 @@ namespace SelvoRia
 
                         SurucuGrupListe.Add(new Filtre
                         {
-                            HwID = _path,
+                            HwID = _HwID,
                             No = Sayy,
                             SurucuAD = tamYol,
                             parametre= _paramtre
@@ -230,23 +228,23 @@ namespace SelvoRia
                 }
                 else
                 {
-                    Filtre test = SurucuGrupListe.FirstOrDefault(a => a.No.Trim()==Sayy.Trim());
-                    if (test == null)
+                    Filtre eskiData = SurucuGrupListe.FirstOrDefault(a => a.No.Trim()==Sayy.Trim());
+                    if (eskiData == null)
                     {
                         string tamYol = "";
-                        if (System.IO.Path.IsPathRooted(_DeviceID))
+                        if (System.IO.Path.IsPathRooted(_path))
                         {
                             //Mutlak yol ise değişiklik yok.
-                            tamYol = _DeviceID;
+                            tamYol = _path;
                         }
                         else
                         {
                             //Bağıl yol ise tam yolu oluşturalım.
-                            tamYol = AppDomain.CurrentDomain.BaseDirectory.ToString() + _DeviceID;
+                            tamYol = AppDomain.CurrentDomain.BaseDirectory.ToString() + _path;
                         }
                         SurucuGrupListe.Add(new Filtre
                         {
-                            HwID = _path,
+                            HwID = _HwID,
                             No = Sayy,
                             SurucuAD = tamYol,
                             parametre= _paramtre
