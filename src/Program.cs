@@ -63,8 +63,7 @@ namespace SelvoRia
         public static System.Drawing.Bitmap ByteToImage(byte[] blob)
         {
             System.IO.MemoryStream mStream = new System.IO.MemoryStream();
-            byte[] pData = blob;
-            mStream.Write(pData, 0, Convert.ToInt32(pData.Length));
+            mStream.Write(blob, 0, blob.Length);
             // GDI+ reads a bitmap's stream for as long as the bitmap lives, so a copy that no
             // longer needs the stream is returned before the stream is disposed.
             System.Drawing.Bitmap bm = new System.Drawing.Bitmap(new System.Drawing.Bitmap(mStream, false));
@@ -96,8 +95,6 @@ namespace SelvoRia
                 processInfo = new ProcessStartInfo("pnputil.exe", "/add-driver \"" + command + "\" /install");
                 processInfo.CreateNoWindow = false;
                 processInfo.UseShellExecute = false;
-
-                processInfo.Arguments = "/add-driver \"" + command + "\" /install";
 
                 processInfo.RedirectStandardError = true;
                 processInfo.RedirectStandardOutput = true;
@@ -176,7 +173,7 @@ namespace SelvoRia
             Console.WriteLine("Driver Installing...");
             Console.WriteLine("");
             
-            foreach (string entry in GetValues(AppDomain.CurrentDomain.BaseDirectory.ToString() + "Drivers.ini", "List"))
+            foreach (string entry in GetValues(AppDomain.CurrentDomain.BaseDirectory + "Drivers.ini", "List"))
             {
                 string _path;
                 string _HwID;
@@ -211,7 +208,7 @@ namespace SelvoRia
                         else
                         {
                             //Bağıl yol ise tam yolu oluşturalım.
-                            tamYol = AppDomain.CurrentDomain.BaseDirectory.ToString() + _path;
+                            tamYol = AppDomain.CurrentDomain.BaseDirectory + _path;
                         }
                         Filtre eskiData = SurucuGrupListe.SingleOrDefault(r => r.No == Sayy);
                         if (eskiData != null)
@@ -240,7 +237,7 @@ namespace SelvoRia
                         else
                         {
                             //Bağıl yol ise tam yolu oluşturalım.
-                            tamYol = AppDomain.CurrentDomain.BaseDirectory.ToString() + _path;
+                            tamYol = AppDomain.CurrentDomain.BaseDirectory + _path;
                         }
                         SurucuGrupListe.Add(new Filtre
                         {
@@ -276,7 +273,7 @@ namespace SelvoRia
                             if (isWow64)
                             {
                                 IntPtr pOldValue = IntPtr.Zero;
-                                bool result = Wow64DisableWow64FsRedirection(out pOldValue);
+                                Wow64DisableWow64FsRedirection(out pOldValue);
                             }
                             KomutCalistir(value.SurucuAD);
                             System.Threading.Thread.Sleep(1000);
