@@ -369,7 +369,7 @@ namespace SelvoRia
             // strings gives one string per pair, and an empty or missing section gives none.
             byte[] buffer = new byte[32767];
 
-            GetPrivateProfileSection(category, buffer, 32767, iniFile);
+            GetPrivateProfileSection(category, buffer, buffer.Length, iniFile);
             // ASCII decoding turns bytes above 127 into '?'.
             String[] tmp = Encoding.ASCII.GetString(buffer).Trim('\0').Split(new[] { '\0' }, StringSplitOptions.RemoveEmptyEntries);
             List<String> result = new List<String>();
@@ -390,7 +390,7 @@ namespace SelvoRia
 
             byte[] buffer = new byte[32767];
 
-            GetPrivateProfileSection(category, buffer, 32767, iniFile);
+            GetPrivateProfileSection(category, buffer, buffer.Length, iniFile);
             String[] tmp = Encoding.ASCII.GetString(buffer).Trim('\0').Split(new[] { '\0' }, StringSplitOptions.RemoveEmptyEntries);
             List<String> result = new List<String>();
             foreach (String entry in tmp)
