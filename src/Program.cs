@@ -39,12 +39,12 @@ namespace SelvoRia
                 // If WMI fails, the device list stays empty or partial, and only fallback entries
                 // with no hardware id can be picked.
                 ManagementObjectSearcher searcher = new ManagementObjectSearcher("root\\CIMV2", "SELECT * FROM Win32_SystemDevices");
-                foreach (ManagementObject share in searcher.Get())
+                foreach (ManagementObject device in searcher.Get())
                 {
                     // PartComponent is a WMI object path. Only the text between the first and
                     // second '=' is kept, then its quotes are stripped and doubled backslashes are
                     // collapsed into the form the list uses.
-                    string[] arrSource = share["PartComponent"].ToString().Split('=');
+                    string[] arrSource = device["PartComponent"].ToString().Split('=');
                     string clList = arrSource[1].Replace("\"", "");
                     string HwID = clList.Replace("\\\\", "\\");
                     HwIDlistesi.Add(new chkFiltre
